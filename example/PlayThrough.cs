@@ -1,0 +1,70 @@
+// The start: opens the main menu and plays as a player would, from the menu through the car shop
+// and Level 1 to Level 2, printing after each step what the player sees.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using MadLevelManager;
+using UnityEngine;
+
+public static class PlayThrough
+{
+    public static void Main()
+    {
+        // The promo host is reached through the proxy, which is on this machine unless http_proxy says otherwise.
+        HttpClient.DefaultProxy = new WebProxy(Environment.GetEnvironmentVariable("http_proxy") ?? "http://127.0.0.1:8000");
+        Run(Console.Out);
+    }
+
+    public static void Run(TextWriter output)
+    {
+        void Show(string step)
+        {
+            var panels = string.Join(", ", Scenes.Panels.Where(p => p.activeInHierarchy).Select(p => p.name));
+            var level = Player.Scene == "GamePlay" ? $"; {MadLevel.currentLevelName}, clock {GameController.ins.time.text}, bar {GameController.ins.bar.fillAmount:0.##}" : "";
+            output.WriteLine($"{step} -> scene {Player.Scene}; shown: {panels}; score {PlayerPrefs.GetInt("PlayerScore")}{level}");
+        }
+
+        Scenes.Register();
+        Player.Open("MainMenu");
+        Show("Main menu opened");
+        MainMenu.instance.play();
+        Player.Until(() => Player.Scene == "InApp");
+        Show($"Play pressed: car {Scenes.Shop.g.name}, price {Scenes.Shop.priceText.text}");
+        Scenes.Shop.Play();
+        Player.Until(() => Player.Scene == "LevelSelect");
+        Show("Free car chosen");
+        MadLevel.LoadLevelByName("Level 1");
+        Player.Until(() => Player.Scene == "GamePlay");
+        Show("Level 1 picked");
+        LevelManger.ins.ok();
+        Player.Wait(1);
+        Show("OK pressed");
+
+        var controller = GameController.ins;
+        var car = controller.gameObject;
+        foreach (var checkpoint in controller.checkPoints) Player.DriveThrough(car, checkpoint);
+        Engine.Frame(Player.FrameSeconds);
+        Show($"Drove through the checkpoints: {controller.points} points");
+        var bay = controller.Parking1[controller.argument];
+        Player.Stand(controller.wheels, bay, bay);
+        Player.Until(() => Popwindows.instance.panelFirstSuccess.activeSelf);
+        Show("Parked forward");
+
+        var reverseBay = controller.Parking2[controller.argument];
+        foreach (var checkpoint in reverseBay.GetComponentsInChildren<checkActive>()) Player.DriveThrough(car, checkpoint.gameObject);
+        Player.Stand(controller.wheels, Scenes.Road.gameObject, Scenes.Road.gameObject);
+        Engine.Frame(Player.FrameSeconds);
+        Show($"Drove through the reverse bay's checkpoints: {controller.points} points");
+        car.GetComponent<RCCCarControllerV2>().reverseGear = true;
+        Player.Stand(controller.wheels, Scenes.Road.gameObject, reverseBay);
+        Engine.Frame(Player.FrameSeconds);
+        Player.Stand(controller.wheels, reverseBay, reverseBay);
+        Player.Until(() => Popwindows.instance.success.activeSelf && Time.timeScale == 0);
+        Show("Reversed into the bay");
+        Popwindows.instance.next();
+        Player.Until(() => MadLevel.currentLevelName == "Level 2");
+        Show("Next pressed");
+    }
+}
