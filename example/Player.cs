@@ -23,10 +23,12 @@ public static class Player
         Engine.Frame(FrameSeconds);
     }
 
+    // The scene loads at the end of one frame and starts in the next.
     public static void Open(string scene)
     {
         SceneManager.LoadScene(scene);
-        Until(() => Scene == scene);
+        Engine.Frame(FrameSeconds);
+        Engine.Frame(FrameSeconds);
     }
 
     public static void DriveThrough(GameObject car, GameObject trigger) => car.SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());

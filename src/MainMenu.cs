@@ -105,7 +105,7 @@ public class MainMenu : MonoBehaviour {
     public void moregames()
     {
 
-        Application.OpenURL("market://details?id="+allAds.MORE_APPS_URL);
+        Application.OpenURL(allAds.MORE_APPS_URL);
        
     }
     /// <summary>

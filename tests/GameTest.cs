@@ -22,6 +22,14 @@ public abstract class GameTest
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + UnusedPort());
     }
 
+    // The key goes down and comes up within one frame.
+    protected static void Tap(KeyCode key)
+    {
+        Input.held.Add(key);
+        Input.released.Add(key);
+        Engine.Frame(Player.FrameSeconds);
+    }
+
     // A loopback port that nothing listens on: the promo host is unreachable unless a test serves it.
     protected static int UnusedPort()
     {
