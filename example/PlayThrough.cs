@@ -42,26 +42,14 @@ public static class PlayThrough
         Player.Wait(1);
         Show("OK pressed");
 
-        var controller = GameController.ins;
-        var car = controller.gameObject;
-        foreach (var checkpoint in controller.checkPoints) Player.DriveThrough(car, checkpoint);
-        Engine.Frame(Player.FrameSeconds);
-        Show($"Drove through the checkpoints: {controller.points} points");
-        var bay = controller.Parking1[controller.argument];
-        Player.Stand(controller.wheels, bay, bay);
-        Player.Until(() => Popwindows.instance.panelFirstSuccess.activeSelf);
+        var car = GameController.ins;
+        Player.DriveThrough(car, car.checkPoints);
+        Show($"Drove through the checkpoints: {car.points} points");
+        Player.ParkForward(car);
         Show("Parked forward");
-
-        var reverseBay = controller.Parking2[controller.argument];
-        foreach (var checkpoint in reverseBay.GetComponentsInChildren<checkActive>()) Player.DriveThrough(car, checkpoint.gameObject);
-        Player.Stand(controller.wheels, Scenes.Road.gameObject, Scenes.Road.gameObject);
-        Engine.Frame(Player.FrameSeconds);
-        Show($"Drove through the reverse bay's checkpoints: {controller.points} points");
-        car.GetComponent<RCCCarControllerV2>().reverseGear = true;
-        Player.Stand(controller.wheels, Scenes.Road.gameObject, reverseBay);
-        Engine.Frame(Player.FrameSeconds);
-        Player.Stand(controller.wheels, reverseBay, reverseBay);
-        Player.Until(() => Popwindows.instance.success.activeSelf && Time.timeScale == 0);
+        Player.DriveThrough(car, Player.ReverseCheckpoints(car));
+        Show($"Drove through the reverse bay's checkpoints: {car.points} points");
+        Player.ReverseIn(car);
         Show("Reversed into the bay");
         Popwindows.instance.next();
         Player.Until(() => MadLevel.currentLevelName == "Level 2");

@@ -1,6 +1,8 @@
 // The player's hands and the physics that the engine would give: running frames, driving the car
 // through triggers, standing its wheels on the ground below them.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -31,7 +33,8 @@ public static class Player
         Engine.Frame(FrameSeconds);
     }
 
-    public static void DriveThrough(GameObject car, GameObject trigger) => car.SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
+    // The host's physics: a trigger or collision message to receiver about other.
+    public static void EnterTrigger(GameObject receiver, GameObject other) => receiver.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
 
     public static void Hit(GameObject car, GameObject other) => car.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
 
@@ -40,5 +43,33 @@ public static class Player
     {
         wheels[0].ground = wheels[1].ground = front.GetComponent<Collider>();
         wheels[2].ground = wheels[3].ground = rear.GetComponent<Collider>();
+    }
+
+    public static void DriveThrough(GameController car, IEnumerable<GameObject> checkpoints)
+    {
+        foreach (var checkpoint in checkpoints.ToList()) EnterTrigger(car.gameObject, checkpoint);
+        Stand(car.wheels, Scenes.Road.gameObject, Scenes.Road.gameObject);
+        Engine.Frame(FrameSeconds);
+    }
+
+    public static IEnumerable<GameObject> ReverseCheckpoints(GameController car) =>
+        car.Parking2[car.argument].GetComponentsInChildren<checkActive>().Select(c => c.gameObject);
+
+    public static void ParkForward(GameController car)
+    {
+        var bay = car.Parking1[car.argument];
+        Stand(car.wheels, bay, bay);
+        Until(() => Popwindows.instance.panelFirstSuccess.activeSelf);
+    }
+
+    // In reverse gear, rear wheels into the bay first, then all four, until the success panel has come in.
+    public static void ReverseIn(GameController car)
+    {
+        var bay = car.Parking2[car.argument];
+        car.GetComponent<RCCCarControllerV2>().reverseGear = true;
+        Stand(car.wheels, Scenes.Road.gameObject, bay);
+        Engine.Frame(FrameSeconds);
+        Stand(car.wheels, bay, bay);
+        Until(() => Popwindows.instance.success.activeSelf && Time.timeScale == 0);
     }
 }

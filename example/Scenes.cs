@@ -139,6 +139,7 @@ public static class Scenes
         {
             var car = Make(name, active: false, tag: "Player");
             car.AddComponent<Rigidbody>();
+            car.AddComponent<Collider>();
             car.AddComponent<RCCCarControllerV2>();
             var controller = car.AddComponent<GameController>();
             controller.wheels = Enumerable.Range(0, 4).Select(w => Add<WheelCollider>("Wheel" + w, car)).ToArray();
@@ -179,6 +180,7 @@ public static class Scenes
         {
             var enemy = Make("Traffic" + i, tag: "Enemy");
             enemy.AddComponent<Rigidbody>();
+            enemy.AddComponent<Collider>();
             enemy.AddComponent<RCCCarControllerV2>();
             Traffic.Add(enemy);
         }

@@ -106,7 +106,7 @@ public class Popwindows : MonoBehaviour {
     public void LevelFail()
     {
         pausebtn.interactable = false;
-        players[argu].GetComponent<RCCCarControllerV2>().canControl = false;
+        players[PlayerPrefs.GetInt("SelectedCar")].GetComponent<RCCCarControllerV2>().canControl = false;
         RccCanvas.SetActive(false);
 
         StartCoroutine(waitForLevelFail());
@@ -140,7 +140,7 @@ public class Popwindows : MonoBehaviour {
         }
         PlayerPrefs.SetInt("PlayerScore", Score); 
         StartCoroutine(waitForLevelUp());
-        players[argu].GetComponent<RCCCarControllerV2>().canControl = false;
+        players[PlayerPrefs.GetInt("SelectedCar")].GetComponent<RCCCarControllerV2>().canControl = false;
         RccCanvas.SetActive(false);
         gameEnd = true;
     }
