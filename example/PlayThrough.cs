@@ -7,13 +7,15 @@ using System.Net;
 using System.Net.Http;
 using MadLevelManager;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class PlayThrough
 {
     public static void Main()
     {
         // The promo host is reached through the proxy, which is on this machine unless http_proxy says otherwise.
-        HttpClient.DefaultProxy = new WebProxy(Environment.GetEnvironmentVariable("http_proxy") ?? "http://127.0.0.1:8000");
+        var proxy = Environment.GetEnvironmentVariable("http_proxy");
+        HttpClient.DefaultProxy = new WebProxy(string.IsNullOrEmpty(proxy) ? "http://127.0.0.1:8000" : proxy);
         Run(Console.Out);
     }
 
@@ -28,7 +30,9 @@ public static class PlayThrough
 
         Scenes.Register();
         Player.Open("MainMenu");
-        Show("Main menu opened");
+        var promo = Scenes.Promo;
+        Player.WaitFor(() => promo.btnObject.GetComponent<Image>().sprite != null || !promo.btnObject.activeSelf);
+        Show($"Main menu opened: promoting {(promo.btnObject.activeSelf ? promo.appTitle : "nothing")}");
         MainMenu.instance.play();
         Player.Until(() => Player.Scene == "InApp");
         Show($"Play pressed: car {Scenes.Shop.g.name}, price {Scenes.Shop.priceText.text}");

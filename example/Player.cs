@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -23,6 +24,17 @@ public static class Player
         for (int i = 0; i < frames && !done(); i++) Engine.Frame(FrameSeconds);
         if (!done()) throw new TimeoutException("waited in vain in " + Scene);
         Engine.Frame(FrameSeconds);
+    }
+
+    // Frames with real time between them, while a fetch is on its way.
+    public static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 500 && !done(); i++)
+        {
+            Engine.Frame(FrameSeconds);
+            Thread.Sleep(10);
+        }
+        if (!done()) throw new TimeoutException("waited in vain for the network in " + Scene);
     }
 
     // The scene loads at the end of one frame and starts in the next.

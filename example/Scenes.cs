@@ -16,6 +16,7 @@ public static class Scenes
     public static readonly List<GameObject> Traffic = new List<GameObject>();
     public static RCC_Demo Shop;
     public static readTxtURL Promo;
+    public static allAds Ads;
     public static AiCarStop AiStop;
     public static Collider Road;
 
@@ -70,7 +71,7 @@ public static class Scenes
         menu.volumeBtn = Add<Button>("VolumeButton", canvas);
         menu.volumeBtn.gameObject.AddComponent<Image>();
         menu.Score = Add<Text>("Score", canvas);
-        Add<allAds>("Ads");
+        Ads = Add<allAds>("Ads");
         Promo = Add<readTxtURL>("CrossPromotion");
         Promo.btnObject = Add<Image>("PromoButton", canvas).gameObject;
         Promo.btnObject1 = Add<Image>("PromoButton1", canvas).gameObject;
