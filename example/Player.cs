@@ -19,9 +19,9 @@ public static class Player
     }
 
     // Runs frames until done holds, then one more so that a scene just loaded has started.
-    public static void Until(Func<bool> done, int frames = 1000)
+    public static void Until(Func<bool> done)
     {
-        for (int i = 0; i < frames && !done(); i++) Engine.Frame(FrameSeconds);
+        for (int i = 0; i < 1000 && !done(); i++) Engine.Frame(FrameSeconds);
         if (!done()) throw new TimeoutException("waited in vain in " + Scene);
         Engine.Frame(FrameSeconds);
     }
