@@ -110,17 +110,14 @@ public class allAds : MonoBehaviour {
         }
         else
         {
-            if (IsInterstisialsAdReady)
+            if (!IsInterstisialsAdReady)
             {
-                if (!IsInterstisialsAdReady)
-                {
-                    SA_Singleton<AndroidAdMobController>.instance.StartInterstitialAd();
+                SA_Singleton<AndroidAdMobController>.instance.StartInterstitialAd();
 
-                }
-                else
-                {
-                    SA_Singleton<AndroidAdMobController>.instance.ShowInterstitialAd();
-                }
+            }
+            else
+            {
+                SA_Singleton<AndroidAdMobController>.instance.ShowInterstitialAd();
             }
         }
     }

@@ -18,8 +18,8 @@ public class readTxtURL : MonoBehaviour {
 
 	public GameObject iconTex;
 	
-	public void Start () {
-		StartCoroutine(rndCheck());
+	public IEnumerator Start () {
+		yield return StartCoroutine(rndCheck());
 		StartCoroutine(Check());
 	}
 
@@ -36,7 +36,7 @@ public class readTxtURL : MonoBehaviour {
 	{
 		WWW iconW = new WWW (string.Empty + iconURL);
 		yield return iconW;
-		if (iconW.isDone)
+		if (iconW.isDone && iconW.error == null)
 		{
 			Sprite iconSprite = new Sprite();
 			iconSprite = Sprite.Create(iconW.texture, new Rect(0, 0, iconW.texture.width, iconW.texture.height), new Vector2(50, 50));
@@ -54,7 +54,7 @@ public class readTxtURL : MonoBehaviour {
 	IEnumerator rndCheck(){
 		WWW r = new WWW ("http://www.promo-host.example/links.txt");
 		yield return r;
-		if (r.isDone && r.bytesDownloaded > 0) {
+		if (r.isDone && r.error == null && r.bytesDownloaded > 0) {
 
 			rnd = int.Parse(r.text);
 			rndNumber = UnityEngine.Random.Range(0, rnd);
@@ -78,6 +78,8 @@ public class readTxtURL : MonoBehaviour {
 			if (w.error != null)
 			{
 				Debug.Log ("Error .. " + w.error);
+				btnObject.SetActive(false);
+				btnObject1.SetActive(false);
 			}
 			else
 			{
@@ -85,7 +87,8 @@ public class readTxtURL : MonoBehaviour {
 				foreach (string line in linesInFile)
 				{
 					string[] sectionInLine = line.Split('|');
-					if(rndNumber == int.Parse(sectionInLine[0].Trim()))
+					int number;
+					if(int.TryParse(sectionInLine[0].Trim(), out number) && rndNumber == number)
 					{
 					appTitle = sectionInLine[1].Trim(); 
 

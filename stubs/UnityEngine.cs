@@ -169,12 +169,17 @@ namespace UnityEngine
         }
 
         // Calls one of the script's own messages (Awake, Start, Update, OnTriggerEnter, ...) if it has it.
+        // A message that returns an IEnumerator runs as a coroutine.
         // As in the engine, an exception is written to the log and the loop goes on.
         internal void Call(string message, object value = null)
         {
             var method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (method == null) return;
-            try { method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value }); }
+            try
+            {
+                if (method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
+                    StartCoroutine(routine);
+            }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
     }
@@ -186,14 +191,15 @@ namespace UnityEngine
         object wait;
         long frame;
         float resumeAt;
+        bool finished;
 
         internal void Step()
         {
             try
             {
-                if (!routine.MoveNext()) return;
+                if (!routine.MoveNext()) { finished = true; return; }
             }
-            catch (Exception e) { Debug.LogError(e); return; }
+            catch (Exception e) { Debug.LogError(e); finished = true; return; }
             wait = routine.Current;
             frame = Engine.frameCount;
             if (wait is WaitForSeconds w) resumeAt = Engine.scaledTime + w.seconds;
@@ -204,6 +210,7 @@ namespace UnityEngine
         {
             WaitForSeconds _ => Engine.frameCount > frame && Engine.scaledTime >= resumeAt,
             WWW www => www.isDone,
+            Coroutine other => other.finished,
             _ => Engine.frameCount > frame,
         };
     }

@@ -34,19 +34,19 @@ public class AroundTheGameTests : GameTest
         Assert.Equal("MainMenu", Player.Scene);
     }
 
+    // links.txt comes 300 ms after titles.txt is asked for: the entry is picked by the random number all the same.
     [Fact]
     public void CrossPromotionShowsAPromotedAppAndOpensItsLink()
     {
-        var entries = new[] { "Alpha", "Beta", "Gamma" };
-        var titles = string.Join("^", Array.ConvertAll(entries, t =>
-            $"{Array.IndexOf(entries, t)}|{t}|https://apps.example/{t}|http://www.promo-host.example/{t}.png"));
-        using var host = new PromoHost("3", titles);
+        var entries = new string[1000];
+        for (int i = 0; i < entries.Length; i++) entries[i] = $"{i}|App {i}|https://apps.example/{i}|http://www.promo-host.example/{i}.png";
+        using var host = new PromoHost("1000", string.Join("^", entries));
         Player.Open("MainMenu");
         var promo = Scenes.Promo;
-        Player.WaitFor(() => promo.btnObject1.GetComponent<Image>().sprite != null);
+        Player.WaitFor(() => promo.btnObject1.GetComponent<Image>().sprite != null && promo.rnd > 0);
 
-        var picked = entries[promo.rndNumber];
-        Assert.Equal(picked, promo.appTitle);
+        var picked = promo.rndNumber;
+        Assert.Equal("App " + picked, promo.appTitle);
         Assert.Equal("https://apps.example/" + picked, promo.linkURL);
         Assert.Equal($"http://www.promo-host.example/{picked}.png", promo.iconURL);
         foreach (var button in new[] { promo.btnObject, promo.btnObject1 })
@@ -59,9 +59,14 @@ public class AroundTheGameTests : GameTest
         Assert.Equal("https://apps.example/" + picked, Application.openedURL);
     }
 
-    [Fact]
-    public void CrossPromotionHidesItsButtonsWhenThePromoHostIsUnreachable()
+    [Theory]
+    [InlineData(false, true, true, true)]
+    [InlineData(true, false, true, true)]
+    [InlineData(true, true, false, true)]
+    [InlineData(true, true, true, false)]
+    public void CrossPromotionHidesItsButtonsWhenADownloadFails(bool reachable, bool links, bool titles, bool icon)
     {
+        using var host = reachable ? new PromoHost(links ? "1" : null, titles ? "0|App|https://apps.example/0|http://www.promo-host.example/0.png" : null, icon) : null;
         Player.Open("MainMenu");
         Player.WaitFor(() => !Scenes.Promo.btnObject.activeSelf);
         Assert.False(Scenes.Promo.btnObject1.activeSelf);

@@ -61,7 +61,9 @@ public class MainMenuTests : GameTest
         Engine.Frame(Player.FrameSeconds);
         Assert.False(menu.Rate.activeSelf);
 
-        Tap(KeyCode.Escape);
+        Input.held.Remove(KeyCode.Escape);
+        Input.released.Add(KeyCode.Escape);
+        Engine.Frame(Player.FrameSeconds);
         Assert.True(menu.Rate.activeSelf);
         Assert.False(menu.Exit.activeSelf || menu.Settings.activeSelf);
         menu.later();

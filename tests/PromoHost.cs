@@ -1,5 +1,5 @@
 // A promo host on this machine: a loopback listener that the proxy setting sends every request to.
-// It serves links.txt, titles.txt and a 4 x 3 PNG icon; titles.txt only after links.txt.
+// It serves links.txt, 300 ms late, titles.txt and a 4 x 3 PNG icon; a null one is not found.
 using System;
 using System.IO;
 using System.Net;
@@ -15,13 +15,14 @@ public sealed class PromoHost : IDisposable
         "iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg==");
 
     readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-    readonly TaskCompletionSource linksServed = new TaskCompletionSource();
     readonly string links, titles;
+    readonly byte[] icon;
 
-    public PromoHost(string links, string titles)
+    public PromoHost(string links, string titles, bool icon = true)
     {
         this.links = links;
         this.titles = titles;
+        this.icon = icon ? Icon : null;
         listener.Start();
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
         Task.Run(Accept);
@@ -45,18 +46,18 @@ public sealed class PromoHost : IDisposable
             var reader = new StreamReader(stream, Encoding.ASCII);
             var target = (await reader.ReadLineAsync()).Split(' ')[1];
             while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
-            byte[] body = Icon;
-            if (target.EndsWith("/links.txt")) body = Encoding.UTF8.GetBytes(links);
-            if (target.EndsWith("/titles.txt"))
+            byte[] body = icon;
+            if (target.EndsWith("/links.txt"))
             {
-                await linksServed.Task;
                 await Task.Delay(300);
-                body = Encoding.UTF8.GetBytes(titles);
+                body = links == null ? null : Encoding.UTF8.GetBytes(links);
             }
-            var head = Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n");
+            if (target.EndsWith("/titles.txt")) body = titles == null ? null : Encoding.UTF8.GetBytes(titles);
+            var status = body == null ? "404 Not Found" : "200 OK";
+            body ??= Encoding.ASCII.GetBytes("Not Found");
+            var head = Encoding.ASCII.GetBytes($"HTTP/1.1 {status}\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n");
             await stream.WriteAsync(head);
             await stream.WriteAsync(body);
-            if (target.EndsWith("/links.txt")) linksServed.TrySetResult();
         }
     }
 
