@@ -490,7 +490,7 @@ public class GameController : MonoBehaviour
         if (startTime >= 0)
         {
             startTime -= Time.deltaTime;
-            time.text = string.Empty + Mathf.Round(startTime).ToString();
+            time.text = Mathf.Round(startTime).ToString();
         }
         else
         {
