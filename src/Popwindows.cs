@@ -136,7 +136,7 @@ public class Popwindows : MonoBehaviour {
         }
         else
         {
-            Score += (1000 * (argu));
+            Score += 1000 * argu;
         }
         PlayerPrefs.SetInt("PlayerScore", Score); 
         StartCoroutine(waitForLevelUp());

@@ -129,7 +129,7 @@ public class RCC_Demo : MonoBehaviour {
 
 
 
-		g = Instantiate (selectableVehicles [selectedCarIndex], Parent.transform.position, Parent.transform.rotation) as GameObject;
+		g = Instantiate (selectableVehicles [selectedCarIndex], Parent.transform.position, Parent.transform.rotation);
 
 		UnlockCar(selectableVehicles[selectedCarIndex].gameObject.name);
 
